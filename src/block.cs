@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class block : MonoBehaviour {
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
