@@ -23,16 +23,18 @@ static class Play
     {
         get
         {
-            if (server == null)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                server = new ScoresServer(port, Token);
-            }
+            if (server == null) server = NewServer(out port);
             return "http://127.0.0.1:" + port + "/";
         }
+    }
+
+    public static ScoresServer NewServer(out int port)
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return new ScoresServer(port, Token);
     }
 
     public static string NewPrefs() { return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json"); }
@@ -50,15 +52,16 @@ static class Play
         Console.SetError(Log);
     }
 
-    // Starts the player's scene: online talks to the scores server, else ScoresAPI is empty.
-    public static void Start(bool online = true, string prefs = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer, string token = Token)
+    // Starts the player's scene: online talks to the scores server (or to api), else ScoresAPI is
+    // empty.
+    public static void Start(bool online = true, string prefs = null, RuntimePlatform platform = RuntimePlatform.LinuxPlayer, string token = Token, string api = null)
     {
         Clean();
         Application.platform = platform;
         PlayerPrefs.Path = prefs ?? NewPrefs();
         Layout.Start(new Dictionary<string, string>
         {
-            ["ScoresAPI"] = online ? ServerUrl : "", ["ScoresAPIToken"] = token, ["RateUsAndroid"] = "market://rate",
+            ["ScoresAPI"] = api ?? (online ? ServerUrl : ""), ["ScoresAPIToken"] = token, ["RateUsAndroid"] = "market://rate",
             ["RateUsiOS"] = "itms-apps://rate", ["SoundtrackURL"] = "https://example.com/soundtrack",
         });
         Engine.Run(2);
@@ -90,14 +93,32 @@ static class Play
         return condition();
     }
 
-    // From the main screen: opens a run of the infinity mode and presses the drag box.
-    public static void StartInfinity(float mouseX = Camera.ScreenWidth / 2)
+    // A save made by a first start of the player, then changed as given (an int or a string each).
+    public static string Saved(params (string key, object value)[] changes)
     {
-        Tap("MainInterface/bt_infinite");
-        Tap("InfinityInterface/bt_start_infinity");
+        string prefs = NewPrefs();
+        Start(false, prefs);
         Frames(40);
-        Input.mousePosition = new Vector3(mouseX, Camera.ScreenHeight / 2, 0);
+        foreach (var (key, value) in changes)
+            if (value is int number) PlayerPrefs.SetInt(key, number);
+            else PlayerPrefs.SetString(key, (string)value);
+        PlayerPrefs.Save();
+        return prefs;
+    }
+
+    // The pointer over world x (the camera's x is 0).
+    public static void Mouse(float x) { Input.mousePosition = new Vector3(Camera.ScreenWidth / 2 + x * Camera.PixelsPerUnit, Camera.ScreenHeight / 2, 0); }
+
+    // From the main screen: taps the buttons that start a run, puts the tip away and presses the
+    // drag box.
+    public static void Begin(params string[] buttons)
+    {
+        foreach (string button in buttons) Tap(button);
+        Frames(40);
+        Tap("LevelInterface/bt_tip");
         Engine.Press(GameObject.Find("LevelInterface/dragbox"));
         Frames(2);
     }
+
+    public static void BeginInfinity() { Begin("MainInterface/bt_infinite", "InfinityInterface/bt_start_infinity"); }
 }
