@@ -12,7 +12,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
 
         public Transform transform { get; private set; }
 
