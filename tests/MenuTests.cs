@@ -100,8 +100,7 @@ public class MenuTests
     [Fact]
     public void RecordsShowTheTopTenAndThePlayersPlace()
     {
-        var server = Play.NewServer(out int port);
-        string url = "http://127.0.0.1:" + port + "/";
+        using var server = Play.NewServer(out string url);
         Play.Start(api: url);
         Play.Tap("MainInterface/bt_records");
         Assert.Equal("JUG" + _main.ID, Play.Text("RankingInterface/name (0)"));
@@ -121,7 +120,6 @@ public class MenuTests
         Assert.Equal("1000", Play.Text("RankingInterface/score (0)"));
         Assert.Equal("999+", Play.Text("RankingInterface/num (10)"));
         Assert.Equal("", Play.Text("RankingInterface/topten"));
-        server.Dispose();
     }
 
     [Fact]

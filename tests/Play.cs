@@ -14,8 +14,8 @@ using Xunit;
 static class Play
 {
     public const string Token = "test-token";
-    static int port;
     static ScoresServer server;
+    static string serverUrl;
     public static StringWriter Log;
 
     // The scores server stand-in, on a free local port, for the whole run.
@@ -23,17 +23,18 @@ static class Play
     {
         get
         {
-            if (server == null) server = NewServer(out port);
-            return "http://127.0.0.1:" + port + "/";
+            if (server == null) server = NewServer(out serverUrl);
+            return serverUrl;
         }
     }
 
-    public static ScoresServer NewServer(out int port)
+    public static ScoresServer NewServer(out string url)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
-        port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
+        url = "http://127.0.0.1:" + port + "/";
         return new ScoresServer(port, Token);
     }
 
@@ -47,6 +48,7 @@ static class Play
                 field.SetValue(null, field.GetValue(null) is Array array ? Array.CreateInstance(array.GetType().GetElementType(), array.Length)
                     : field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
         Engine.Reset();
+        UnityEngine.Random.InitState(7);
         Application.platform = RuntimePlatform.LinuxPlayer;
         Log = new StringWriter();
         Console.SetError(Log);

@@ -24,7 +24,8 @@ public class StartTests
     [Fact]
     public void StatsArePostedAgainAndAgainAndTheReplySetsRankingTimeAndConnection()
     {
-        Play.Start();
+        using var server = Play.NewServer(out string url);
+        Play.Start(api: url);
         Play.Frames(5);
         Assert.True(_game.GameConnection);
         Assert.InRange(long.Parse(_game.DataServer[0]), System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 5, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
@@ -43,8 +44,8 @@ public class StartTests
         Play.Start(token: "wrong");
         Play.Frames(5);
         Assert.False(_game.GameConnection);
-        var server = Play.NewServer(out int port);
-        Play.Start(api: "http://127.0.0.1:" + port + "/");
+        var server = Play.NewServer(out string url);
+        Play.Start(api: url);
         Play.Frames(3);
         Assert.True(_game.GameConnection);
         server.Dispose();
