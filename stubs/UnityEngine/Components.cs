@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         // The shaders that this stand-in holds; Find gives null for any other name.
         static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
-        static readonly string[] known = { "Standard", "Unlit/Color", "Unlit/Texture", "Sprites/Default", "UI/Default" };
+        static readonly string[] known = { "Standard", "Unlit/Color" };
 
         public static Shader Find(string name)
         {

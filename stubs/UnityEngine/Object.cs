@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original is Component c ? c.gameObject : (GameObject)original;
+            var source = (GameObject)original;
             var map = new Dictionary<Object, Object>();
             GameObject copy = Copy(source, map);
             foreach (Object made in map.Values)
@@ -46,7 +46,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.eulerAngles = rotation.euler;
             copy.AwakeAll();
-            return original is Component ? map[original] : copy;
+            return copy;
         }
 
         static GameObject Copy(GameObject source, Dictionary<Object, Object> map)

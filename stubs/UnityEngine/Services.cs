@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
     public enum SystemLanguage { English, Spanish }
 

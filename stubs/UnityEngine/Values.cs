@@ -12,15 +12,10 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0f) { }
-
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
@@ -36,7 +31,6 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(); } }
         public static Quaternion Euler(Vector3 euler) { return new Quaternion { euler = euler }; }
-        public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
     }
 
     public struct Color
@@ -56,7 +50,6 @@ namespace UnityEngine
         public static bool operator !=(Color x, Color y) { return !(x == y); }
         public override bool Equals(object other) { return other is Color c && this == c; }
         public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
     public static class Mathf
