@@ -53,8 +53,7 @@ public static class Program
 
     static void Show(string path)
     {
-        GameObject shown = GameObject.Find(path);
-        if (shown == null) { Console.WriteLine(path + ": missing"); return; }
+        if (!Target(path, out GameObject shown)) return;
         TextMesh text = shown.GetComponent<TextMesh>();
         Console.WriteLine(path + ": " + (text != null ? "text \"" + text.text + "\", " : "") + "position " + shown.transform.position + ", " + (shown.activeInHierarchy ? "active" : "inactive"));
     }

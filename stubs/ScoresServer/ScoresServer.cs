@@ -67,21 +67,19 @@ public sealed class ScoresServer : IDisposable
         }
     }
 
+    // Requests are served one at a time, on the one serving thread.
     string Answer(Dictionary<string, string> form)
     {
-        lock (players)
-        {
-            string id = form.GetValueOrDefault("id", "");
-            int.TryParse(form.GetValueOrDefault("record", "0"), out int record);
-            int at = players.FindIndex(p => p.id == id);
-            var player = (id, form.GetValueOrDefault("playername", ""), record);
-            if (at >= 0) players[at] = player;
-            else players.Add(player);
-            var ranked = players.OrderByDescending(p => p.record).ToList();
-            string top = string.Join(",", ranked.Take(10).Select(p => p.name + ":" + p.record));
-            int rank = ranked.FindIndex(p => p.id == id) + 1;
-            return top + ";" + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ";" + rank;
-        }
+        string id = form.GetValueOrDefault("id", "");
+        int.TryParse(form.GetValueOrDefault("record", "0"), out int record);
+        int at = players.FindIndex(p => p.id == id);
+        var player = (id, form.GetValueOrDefault("playername", ""), record);
+        if (at >= 0) players[at] = player;
+        else players.Add(player);
+        var ranked = players.OrderByDescending(p => p.record).ToList();
+        string top = string.Join(",", ranked.Take(10).Select(p => p.name + ":" + p.record));
+        int rank = ranked.FindIndex(p => p.id == id) + 1;
+        return top + ";" + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ";" + rank;
     }
 
     public void Dispose() { listener.Close(); }
