@@ -55,6 +55,8 @@ public static class Program
     {
         if (!Target(path, out GameObject shown)) return;
         TextMesh text = shown.GetComponent<TextMesh>();
-        Console.WriteLine(path + ": " + (text != null ? "text \"" + text.text + "\", " : "") + "position " + shown.transform.position + ", " + (shown.activeInHierarchy ? "active" : "inactive"));
+        Renderer renderer = shown.GetComponent<Renderer>();
+        string color = renderer != null ? "colour " + renderer.material.color + ", " : text != null ? "colour " + text.color + ", " : "";
+        Console.WriteLine(path + ": " + (text != null ? "text \"" + text.text + "\", " : "") + color + "position " + shown.transform.position + ", scale " + shown.transform.localScale + ", " + (shown.activeInHierarchy ? "active" : "inactive"));
     }
 }

@@ -93,13 +93,19 @@ public class StartTests
     [Fact]
     public void SpaceAndTheBoxHelpersLoadTheSceneAgain()
     {
-        Play.Start(false);
+        Play.Start();
+        Play.Frames(5);
+        Assert.True(_game.GameConnection);
         GameObject main = GameObject.Find("Main");
         Engine.PressKeys(KeyCode.Space);
         Play.Frames(1);
         Assert.True(main == null);
         main = GameObject.Find("Main");
         Assert.True(main != null);
+        Play.Frames(10);
+        Assert.Equal(0f, GameObject.Find("MainInterface").transform.position.x, 2);
+        Play.Tap("MainInterface/bt_records");
+        Assert.Equal(8, _game.Interface);
         _box.Reset();
         Play.Frames(1);
         Assert.True(main == null);

@@ -1,7 +1,7 @@
 /*
  * Engine stand-in: the components that the scripts ask for (renderers and materials, text, trail,
  * audio, particles, 2D colliders, the camera). Not the engine: nothing is drawn or played; each
- * keeps the state that the scripts set and read.
+ * keeps the state that the scripts set and read (an audio source logs its Play and Stop).
  */
 using System.Collections.Generic;
 
@@ -79,8 +79,8 @@ namespace UnityEngine
     {
         public float pitch = 1f;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { isPlaying = true; Debug.Log("AudioSource Play " + name); }
+        public void Stop() { isPlaying = false; Debug.Log("AudioSource Stop " + name); }
     }
 
     public struct ParticleCollisionEvent
