@@ -177,7 +177,7 @@ public class _box : MonoBehaviour
     {
         for (int t = a.Length - 1; t > 0; t--)
         {
-            int r = Random.Range(0, t);
+            int r = Random.Range(0, t + 1);
             int tmp = a[t];
             a[t] = a[r];
             a[r] = tmp;

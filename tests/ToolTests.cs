@@ -59,6 +59,8 @@ public class ToolTests
         string listed = _box.Shuffle(values);
         Assert.Equal(string.Join(",", values) + ",", listed);
         Assert.Equal(new[] { 1, 2, 3, 4 }, values.OrderBy(v => v));
+        int kept = Enumerable.Range(0, 50).Count(i => _box.Shuffle(new[] { 1, 2 }) == "1,2,");
+        Assert.InRange(kept, 1, 49);
     }
 
     [Fact]
