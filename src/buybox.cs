@@ -13,7 +13,7 @@ public class buybox : MonoBehaviour {
 	}
 	
 	void Update () {
-		this.transform.eulerAngles += (new Vector3(0f,0f,0f) - this.transform.eulerAngles) / (30-_game.SpeedInterface);
+		this.transform.eulerAngles += (new Vector3(0f,0f,this.transform.eulerAngles.z > 180f ? 360f : 0f) - this.transform.eulerAngles) / (30-_game.SpeedInterface);
 
 		if(Unlocked){
 			this.transform.localPosition = (new Vector3(0f,-100f,-0.5f));
