@@ -805,7 +805,7 @@ public class _game : MonoBehaviour
                 }
             }
 
-            if (Winner && (Level != 74 || _main.PlayedLevels[74]==1))
+            if (Winner && (Level != 74 || _main.PlayedLevels[74]==1 && TextnNewRecord.text != "THANK YOU!"))
             {
                 TextGameover.text = "COMPLETE";
             }
