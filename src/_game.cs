@@ -298,7 +298,7 @@ public class _game : MonoBehaviour
     // ################ Executed per frame global ################
     void FixedUpdate()
     {
-        if(Input.GetKeyDown(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.A))
+        if(Input.GetKey(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.A))
         {
             ScreenCapture.CaptureScreenshot("BoltRush SS-"+UnityEngine.Random.Range(1000000, 8999999));
         }

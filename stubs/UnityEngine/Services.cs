@@ -136,6 +136,8 @@ namespace UnityEngine
         // The pointer's screen position, in pixels of the stand-in's fixed screen (see Camera).
         public static Vector3 mousePosition { get; set; } = new Vector3(Camera.ScreenWidth / 2, Camera.ScreenHeight / 2, 0);
 
+        // A key is held for the one frame it is pressed in.
+        public static bool GetKey(KeyCode key) { return pressed.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
         public static bool GetKeyDown(string name) { return GetKeyDown(ParseKey(name)); }
 
