@@ -471,7 +471,7 @@ public class _game : MonoBehaviour
             {
                 if (GameObject.Find("Canvas/PlayerName").GetComponent<InputField>().text != string.Empty)
                 {
-                    _main.PlayerName = GameObject.Find("Canvas/PlayerName").GetComponent<InputField>().text;
+                    _main.PlayerName = GameObject.Find("Canvas/PlayerName").GetComponent<InputField>().text.Replace(",", "").Replace(":", "").Replace(";", "");
                 }
                 GameObject.Find("Canvas/PlayerName").GetComponent<RectTransform>().localPosition = new Vector3(0, GameObject.Find("Canvas/PlayerName").GetComponent<RectTransform>().localPosition.y, GameObject.Find("Canvas/PlayerName").GetComponent<RectTransform>().localPosition.z);
                 GameObject.Find("OptionsInterface/NameChange").transform.position = new Vector3(0f, GameObject.Find("OptionsInterface/NameChange").transform.position.y, GameObject.Find("OptionsInterface/NameChange").transform.position.z);

@@ -86,7 +86,8 @@ public class MenuTests
     [Fact]
     public void TheNameFieldChangesTheNameAndAnEmptyFieldKeepsIt()
     {
-        Play.Start(false);
+        using var server = Play.NewServer(out string url);
+        Play.Start(api: url);
         Play.Tap("MainInterface/bt_config");
         Play.Tap("OptionsInterface/playernamefield");
         GameObject.Find("Canvas/PlayerName").GetComponent<InputField>().text = "Ann";
@@ -95,6 +96,12 @@ public class MenuTests
         Play.Tap("OptionsInterface/playernamefield");
         Play.Tap("OptionsInterface/bt_changename");
         Assert.Equal("Ann", _main.PlayerName);
+        Play.Tap("OptionsInterface/playernamefield");
+        GameObject.Find("Canvas/PlayerName").GetComponent<InputField>().text = "Ann,Lee";
+        Play.Tap("OptionsInterface/bt_changename");
+        Play.Tap("OptionsInterface/bt_back");
+        Play.Tap("MainInterface/bt_records");
+        Assert.Equal("AnnLee", Play.Text("RankingInterface/name (0)"));
     }
 
     [Fact]
