@@ -38,7 +38,6 @@ public class Infrared : MonoBehaviour
 				changecolor=0;
 			}
 		}
-		if (!destroyed) {}
 		if (destroy && !destroyed)
 		{
 			// This is set before anything is spawned so the bursts and sound happen once, even

@@ -41,7 +41,6 @@ public class Rainbow : MonoBehaviour
 				changecolor=0;
 			}
 		}
-		if (!destroyed) {}
 		if (destroy && !destroyed)
 		{
 			// This is set first, so the bursts, the tinting and the sound are not repeated while
