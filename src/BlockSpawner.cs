@@ -23,9 +23,9 @@ public class BlockSpawner : MonoBehaviour {
 				Started = true;
 				GameObject block;
 				if(this.block < 500){
-					block = (GameObject)Instantiate(_game.StaticLevelBlocks[this.block],this.transform.position,Quaternion.Euler(rot));
+					block = Instantiate(_game.StaticLevelBlocks[this.block],this.transform.position,Quaternion.Euler(rot));
 				}else{
-					block = (GameObject)Instantiate(_game.StaticLevelSwitchBlocks[this.block-500],this.transform.position,Quaternion.Euler(rot));
+					block = Instantiate(_game.StaticLevelSwitchBlocks[this.block-500],this.transform.position,Quaternion.Euler(rot));
 				}
 				block.transform.parent = this.transform;
 			}

@@ -36,11 +36,11 @@ public class BreakDowner : MonoBehaviour {
 
 		if(destroy == true && destroyed == false){
 			destroyed = true;
-			GameObject g = (GameObject)Instantiate(exp,point1.transform.position,Quaternion.identity);
-			GameObject g2 = (GameObject)Instantiate(exp,point2.transform.position,Quaternion.identity);
-			GameObject g3 = (GameObject)Instantiate(exp,point3.transform.position,Quaternion.identity);
-			GameObject g4 = (GameObject)Instantiate(exp,point4.transform.position,Quaternion.identity);
-			GameObject g5 = (GameObject)Instantiate(exp,point5.transform.position,Quaternion.identity);
+			GameObject g = Instantiate(exp,point1.transform.position,Quaternion.identity);
+			GameObject g2 = Instantiate(exp,point2.transform.position,Quaternion.identity);
+			GameObject g3 = Instantiate(exp,point3.transform.position,Quaternion.identity);
+			GameObject g4 = Instantiate(exp,point4.transform.position,Quaternion.identity);
+			GameObject g5 = Instantiate(exp,point5.transform.position,Quaternion.identity);
 			g.GetComponent<ParticleSystem>().startColor = _game.GlobalColors[4];
 			g2.GetComponent<ParticleSystem>().startColor = _game.GlobalColors[3];
 			g3.GetComponent<ParticleSystem>().startColor = _game.GlobalColors[2];

@@ -37,7 +37,7 @@ public class Coin : MonoBehaviour {
 		if(coll.gameObject.name == "Player"){
 			Instantiate(exp,this.transform.position,Quaternion.identity);
 			if(_main.SoundEffects){
-				GameObject m2 = (GameObject)Instantiate(_game.StaticSounds[0],this.transform.position,Quaternion.identity);
+				GameObject m2 = Instantiate(_game.StaticSounds[0],this.transform.position,Quaternion.identity);
 				m2.GetComponent<AudioSource>().pitch = 2f+(_game.CoinScale*0.2f);
 				_game.CoinScaleTime = 2;
 				if(_game.CoinScale < 5){_game.CoinScale++;}

@@ -19,7 +19,7 @@ public class CoinEffector : MonoBehaviour {
 			_main.SafeInt("Coins", _main.Coins);
 			_main.Stats_CoinsGeted++;
 			_game.CoinTextEffector = 10;
-			GameObject e = (GameObject)Instantiate(exp,GameObject.Find("LevelInterface/PlayerCoin").transform.position,Quaternion.identity);
+			GameObject e = Instantiate(exp,GameObject.Find("LevelInterface/PlayerCoin").transform.position,Quaternion.identity);
 			e.transform.parent = GameObject.Find("LevelInterface").transform;
 			Destroy(this.gameObject);
 		}

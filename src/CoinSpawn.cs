@@ -9,7 +9,7 @@ public class CoinSpawn : MonoBehaviour {
 	void Start () {
 		spawn = Random.Range (0,2);
 		if(spawn == 1){
-			GameObject C = (GameObject)Instantiate(coin,new Vector3(this.transform.position.x,this.transform.position.y,-1f),Quaternion.identity);
+			GameObject C = Instantiate(coin,new Vector3(this.transform.position.x,this.transform.position.y,-1f),Quaternion.identity);
 			C.transform.parent = this.transform;
 		}
 	}

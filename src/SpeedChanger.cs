@@ -50,7 +50,7 @@ public class SpeedChanger : MonoBehaviour
 			if (_main.SoundEffects)
 			{
 				GameObject a;
-				if (change==1) a=Instantiate(_game.StaticSounds[4],transform.position,Quaternion.identity) as GameObject; else a=Instantiate(_game.StaticSounds[3],transform.position,Quaternion.identity) as GameObject;
+				if (change==1) a=Instantiate(_game.StaticSounds[4],transform.position,Quaternion.identity); else a=Instantiate(_game.StaticSounds[3],transform.position,Quaternion.identity);
 				// Sound 4 plays for raising and sound 3 for lowering, with pitch rising 0.15 per
 				// speed step: SpeedScale 3 gives 1.45.
 				a.GetComponent<AudioSource>().pitch=1+(_game.SpeedScale*0.15f);
