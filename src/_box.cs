@@ -207,8 +207,8 @@ public class _box : MonoBehaviour
     /// </summary>
     public static Vector3 getMousePos(GameObject Camera)
     {
-        var distance = (Camera.GetComponent(typeof(UnityEngine.Camera)) as UnityEngine.Camera);
-        return distance.ScreenToWorldPoint(Input.mousePosition);
+        var cam = Camera.GetComponent(typeof(UnityEngine.Camera)) as UnityEngine.Camera;
+        return cam.ScreenToWorldPoint(Input.mousePosition);
     }
     /// <summary>
     /// Angle in degrees of the direction from the object to (px, py); positive turnRate and speed
