@@ -456,8 +456,7 @@ public class _game : MonoBehaviour
         }
         if (Interface == 3)
         {
-            TextMesh TMPUP = GameObject.Find("BallsInterface/coins").GetComponent(typeof(TextMesh)) as TextMesh;
-            TMPUP.text = "" + _main.Coins;
+            GameObject.Find("BallsInterface/coins").GetComponent<TextMesh>().text = "" + _main.Coins;
             
         }
         else
@@ -840,7 +839,7 @@ public class _game : MonoBehaviour
                 {
                     if (Level == 74 && _main.PlayedLevels[74]==0)
                     {
-                        GameObject GetConfetti = Instantiate(Explosions2[0], new Vector3(StaticPlayer.transform.position.x, StaticPlayer.transform.position.y + 5, StaticPlayer.transform.position.z), Quaternion.identity);
+                        Instantiate(Explosions2[0], new Vector3(StaticPlayer.transform.position.x, StaticPlayer.transform.position.y + 5, StaticPlayer.transform.position.z), Quaternion.identity);
                         if (_main.SoundEffects)
                         {
                             Instantiate(StaticSounds[6], transform.position, Quaternion.identity);

@@ -40,8 +40,7 @@ public class buybox : MonoBehaviour {
 
 	void OnMouseDown() {
 		if (_main.Coins >= _game.BuyBoxPrice && Unlocked == false) {
-			int direc = 0;
-			direc = Random.Range (0, 2);
+			int direc = Random.Range (0, 2);
 			if (direc == 1) {
 				this.transform.eulerAngles = new Vector3 (0f, 0f, 35f);
 			} else {
